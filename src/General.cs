@@ -213,7 +213,7 @@ namespace BraleVia
             byte[] bytes = new byte[4];
             rnd.GetNonZeroBytes(bytes);
             UnityEngine.Random.InitState(BitConverter.ToInt32(bytes, 0));
-            return UnityEngine.Random.Range(minInclusive, maxIncusive);
+            return UnityEngine.Random.Range(minInclusive, maxIncusive + 1);
         }
     }
 }
