@@ -132,6 +132,7 @@ namespace BraleVia
             }
 
             actionBefore();
+            actionDuring();
             yield return actionDuring;
 
             if (duration > 0)

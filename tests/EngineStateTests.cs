@@ -1,13 +1,16 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Rendering;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace BraleVia.Tests
 {
     /// <summary>
-    /// The jobs that touch the stand-in's static state (scene objects, Application, Random), in one class so that they run one at a time.
+    /// The jobs that touch the stand-in's static state (scene objects, Application, Random, scenes), in one class so that they run one at a time.
     /// </summary>
     public class EngineStateTests
     {
@@ -130,6 +133,37 @@ namespace BraleVia.Tests
 
             Assert.True(Physics.GetFullBounds(null).size == Vector3.zero);
             Assert.True(Physics.GetFullBounds(new List<Renderer>()).size == Vector3.zero);
+        }
+
+        [Fact]
+        public void LoadSceneAsynchronouslyMakesTheSceneActive()
+        {
+            CoroutineAndFeedTests.Step(General.LoadSceneAsynchronously("Level2", 0.5f));
+            Assert.Equal("Level2", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void FilesAreSavedLoadedAndDeletedInTheDataFolder()
+        {
+            Assert.True(IO.SaveFile("save.txt", "level 3"));
+            Assert.True(IO.LoadFile("save.txt", out string contents));
+            Assert.Equal("level 3", contents);
+            Assert.True(IO.DeleteFile("save.txt"));
+            Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "save.txt")));
+
+            TextWriter standardError = Console.Error;
+            StringWriter warnings = new StringWriter();
+            Console.SetError(warnings);
+            try
+            {
+                Assert.False(IO.LoadFile("save.txt", out contents));
+            }
+            finally
+            {
+                Console.SetError(standardError);
+            }
+            Assert.Equal("", contents);
+            Assert.Contains("Failed to LOAD", warnings.ToString());
         }
     }
 }
