@@ -99,11 +99,12 @@ namespace BraleVia.Tests
             before = Untagged();
             Graphics.CreateSimplePrimitive(PrimitiveType.Sphere, Vector3.zero, Quaternion.identity, 1f, new Color(0f, 0f, 1f, 1f), false, false, 0f);
             GameObject opaque = Untagged().Except(before).Single();
+            Renderer opaqueRenderer = opaque.GetComponent<Renderer>();
             Material fresh = new Material();
-            Assert.Equal(fresh.renderQueue, opaque.GetComponent<Renderer>().material.renderQueue);
-            Assert.Equal(fresh.GetInt("_SrcBlend"), opaque.GetComponent<Renderer>().material.GetInt("_SrcBlend"));
-            Assert.False(opaque.GetComponent<Renderer>().material.IsKeywordEnabled("_ALPHAPREMULTIPLY_ON"));
-            Assert.Equal(ShadowCastingMode.On, opaque.GetComponent<Renderer>().shadowCastingMode);
+            Assert.Equal(fresh.renderQueue, opaqueRenderer.material.renderQueue);
+            Assert.Equal(fresh.GetInt("_SrcBlend"), opaqueRenderer.material.GetInt("_SrcBlend"));
+            Assert.False(opaqueRenderer.material.IsKeywordEnabled("_ALPHAPREMULTIPLY_ON"));
+            Assert.Equal(ShadowCastingMode.On, opaqueRenderer.shadowCastingMode);
             Assert.True(opaque.GetComponent<Collider>().enabled);
 
             before = Untagged();
