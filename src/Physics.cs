@@ -67,8 +67,8 @@ namespace BraleVia
 		public static float CheckRayFrustrum(Plane[] planes, Ray collisionRay, float maxCollisionDistance, bool checkAllSides)
 		{
 			float returnDistance = maxCollisionDistance;
-			Plane leftPlane = planes[1];
-			Plane rightPlane = planes[3];
+			Plane leftPlane = planes[0];
+			Plane rightPlane = planes[1];
 			float distanceLeft = maxCollisionDistance;
 			float distanceRight = maxCollisionDistance;
 			bool intersectLeft = leftPlane.Raycast(collisionRay, out distanceLeft);
@@ -81,7 +81,7 @@ namespace BraleVia
 
 			if (checkAllSides)
 			{
-				Plane upPlane = planes[0];
+				Plane upPlane = planes[3];
 				Plane downPlane = planes[2];
 				float distanceUp = maxCollisionDistance;
 				float distanceDown = maxCollisionDistance;

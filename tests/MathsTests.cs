@@ -77,12 +77,13 @@ namespace BraleVia.Tests
         [Fact]
         public void CheckRayFrustrumGivesTheNearestSideMet()
         {
+            // In the order of the engine's frustum planes: left, right, down, up.
             Plane[] sides =
             {
-                new Plane(new Vector3(0f, -1f, 0f), Vector3.up),
                 new Plane(new Vector3(1f, 0f, 0f), new Vector3(-2f, 0f, 0f)),
+                new Plane(new Vector3(-1f, 0f, 0f), new Vector3(5f, 0f, 0f)),
                 new Plane(Vector3.up, new Vector3(0f, -3f, 0f)),
-                new Plane(new Vector3(-1f, 0f, 0f), new Vector3(5f, 0f, 0f))
+                new Plane(new Vector3(0f, -1f, 0f), Vector3.up)
             };
             Ray rising = new Ray(new Vector3(-10f, 0.5f, 0f), new Vector3(1f, 0.2f, 0f));
             float stretch = (float)System.Math.Sqrt(1.04);
