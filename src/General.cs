@@ -22,7 +22,7 @@ namespace BraleVia
             float ptMilliseconds = (elapsedTime * 1000) % 1000;
 
             // Just to assure we don't leak 999ms.
-            if (ptMilliseconds >= 1000f)
+            if (ptMilliseconds >= 999.5f)
             {
                 ptMilliseconds = 999f;
             }
