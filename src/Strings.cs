@@ -43,7 +43,7 @@ namespace BraleVia
         /// <param name="str">String to format.</param>
         public static string UpperFirst(string str)
         {
-            if (str.Length > 1)
+            if (str.Trim().Length > 0)
             {
                 str = str.Trim();
                 string firstL = str.Substring(0, 1).ToUpper();
