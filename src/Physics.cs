@@ -144,7 +144,7 @@ namespace BraleVia
 			rotation.ToAngleAxis(out float angle, out Vector3 axis);
 
 			// If for some reason we wanted to rotate by 0 deg or around <0,0,0> axis (makes no sense) then no action is required
-			if (force == 0 || axis == Vector3.zero)
+			if (force == 0 || angle == 0 || axis == Vector3.zero)
 				return;
 
 			// rigidbody.AddTorque adds mass*kg.m^2*deltaAngularVelocity/deltaTime so we have to reverse it to apply desired force
