@@ -43,7 +43,7 @@ namespace BraleVia
         /// <param name="str">String to format.</param>
         public static string UpperFirst(string str)
         {
-            if (str.Trim().Length > 0)
+            if (!String.IsNullOrWhiteSpace(str))
             {
                 str = str.Trim();
                 string firstL = str.Substring(0, 1).ToUpper();
