@@ -51,7 +51,7 @@ namespace BraleVia
                 material.DisableKeyword("_ALPHATEST_ON");
                 material.DisableKeyword("_ALPHABLEND_ON");
                 material.EnableKeyword("_ALPHAPREMULTIPLY_ON");
-                material.renderQueue = 3000;
+                material.renderQueue = (int)UnityEngine.Rendering.RenderQueue.Transparent;
             }
 
             if (disableShadows)
