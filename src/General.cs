@@ -153,7 +153,6 @@ namespace BraleVia
             {
                 yield return new WaitForSeconds(wait);
             }
-            Scene scene = SceneManager.GetActiveScene();
             AsyncOperation async = SceneManager.LoadSceneAsync(nextScene, mode);
             async.allowSceneActivation = true;
             while (!async.isDone)
