@@ -28,9 +28,7 @@ namespace BraleVia
             }
 
             // Formated by ToString("00") for minutes and seconds and ToString("000") for milliseconds.
-            string ptFormated = ptMinutes.ToString("00") + ":" + ptSeconds.ToString("00") + ":" + ptMilliseconds.ToString("000");
-
-            return ptFormated;
+            return ptMinutes.ToString("00") + ":" + ptSeconds.ToString("00") + ":" + ptMilliseconds.ToString("000");
         }
 
         /// <summary>
