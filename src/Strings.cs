@@ -17,19 +17,17 @@ namespace BraleVia
         {
             if (!String.IsNullOrEmpty(str))
             {
+                if (maxlenght >= str.Length)
+                    return str;
+                else
                 {
-                    if (maxlenght >= str.Length)
-                        return str;
+                    if (usepoints)
+                    {
+                        return str.Substring(0, maxlenght - 3) + "...";
+                    }
                     else
                     {
-                        if (usepoints)
-                        {
-                            return str.Substring(0, maxlenght - 3) + "...";
-                        }
-                        else
-                        {
-                            return str.Substring(0, maxlenght);
-                        }
+                        return str.Substring(0, maxlenght);
                     }
                 }
             }
